@@ -6,8 +6,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 
 using _Core;
 using System.Linq;
@@ -539,9 +537,9 @@ namespace _Game
 				return;
 			}
 
-			// A Decks stat of 4 or more lets the player fight. Below that, the visit ends with the
+			// A frigate or larger ship lets the player fight. Below that, the visit ends with the
 			// turn-back text further down.
-			if (playerStats[(int)(PlayerStatType.Decks)] >= 4)
+			if (playerStats[(int)(PlayerStatType.ShipType)] >= (int)PirateAdventureShipType.Frigate)
 			{
 				UpdateBackground( "kraken");
 				// The VisitedBefore flag is set only on the turn-back path below and cleared once
@@ -558,7 +556,7 @@ namespace _Game
 			gameLocation = PirateAdventureLocation.MonsterIsland;
 			oceanMapLocation = PirateAdventureLocation.MonsterIsland;
 			// Records the failed approach. The player is sent back to the ocean map with no way
-			// onto the island until Decks reaches 4.
+			// onto the island until the ship is a frigate or larger.
 			AddAction(PirateAdventureAction.MonsterIslandVisitedBefore);
 			PlayVoice( "WeWillNeverGetPastThat");
 			AddText( "As you approach the island a large shape can be seen in the water moving towards your ship. Your bosun tells you it's the Kraken that guards the island. He tells you that only a ship of the size of a frigate or more will be able to stand up against the monster. You instruct your helmsman to turn back...");

@@ -517,7 +517,7 @@ namespace _Game
 
         public bool HaveAShip()
         {
-            return ((int)ShipHull.None != playerStats[(int)PlayerStatType.ShipType]);
+            return ((int)PirateAdventureShipType.None != playerStats[(int)PlayerStatType.ShipType]);
         }
 
         public void UpdatePlayerStats(PlayerStatType type, int change)
@@ -784,7 +784,7 @@ namespace _Game
 
             // A ship type other than None means the player owns a ship. This is the same test as
             // HaveAShip.
-            if (ShipHull.None != (ShipHull)playerStats[(int)PlayerStatType.ShipType])
+            if (PirateAdventureShipType.None != (PirateAdventureShipType)playerStats[(int)PlayerStatType.ShipType])
             {
                 AddText("You are in Port Crown harbor. Various ships are lining the harbor. Your ship, the \"Queen Anne's revenge\", is moored here.");
                 

@@ -13,18 +13,6 @@ namespace _Game
 {
     partial class PaGameScreen : GameScreen
     {
-        public PirateAdventureMap map;
-        string mapLocationDescription;
-        const string successSound = "audio/sfx/piano_chord_c_major_2";
-        const string foundMirrorPieceSound = "audio/sfx/found_mirror_piece";
-
-        public List<PirateAdventureAction> actions;
-        public PirateAdventureLocation gameLocation;
-        public PirateAdventureLocation oceanMapLocation;
-        private PirateAdventureCharacter character;
-        public List<Ship> ships;
-
-        public BattleEnemy battleEnemy;
 
         public void ShipwreckReef20PirateShip(object sender, EventArgs args)
         {

@@ -44,6 +44,13 @@ namespace _Game
         const int MinPlayerCrew = 0;
         const int MinHullStrength = 0;
         public bool exitGame = false; 
+        // The shipyard's indexes into playerStats, one per PlayerStatType slot.
+        public const int playerGoldIndex = (int)PlayerStatType.Gold;
+        public const int playerCrewIndex = (int)PlayerStatType.Crew;
+        public const int playerShipTypeIndex = (int)PlayerStatType.ShipType;
+        public const int playerHullIndex = (int)PlayerStatType.ShipHull;
+        public const int playerSpeedIndex = (int)PlayerStatType.ShipSpeed;
+        public const int playerCannonsIndex = (int)PlayerStatType.ShipNumCannons;
         public bool jumpToLocation = false;
 
         #region fields
@@ -181,18 +188,19 @@ namespace _Game
         }
 
         /// <summary>
-        /// Builds one zero per PlayerStat value, then sets the starting values: 7 health and a crew
-        /// of 1. Any code that indexes playerStats by PlayerStat relies on this full-length list.
+        /// Builds one zero per PlayerStatType value, then sets the starting values: ship type None
+        /// (7, no ship) and a crew of 1. Any code that indexes playerStats by PlayerStatType relies
+        /// on this full-length list.
         /// </summary>
         void InitPlayerStats()
         {
             this.playerStats.Clear();
-            for (int index = 0; index < (int)PlayerStat.Max; ++index)
+            for (int index = 0; index < (int)PlayerStatType.Max; ++index)
             {
                 this.playerStats.Add(0);
             }
-            this.playerStats[(int)PlayerStat.Health] = 7;
-            this.playerStats[(int)PlayerStat.Crew] = 1;
+            this.playerStats[(int)PlayerStatType.ShipType] = (int)PirateAdventureShipType.None;
+            this.playerStats[(int)PlayerStatType.Crew] = 1;
         }
 
         /// <summary>
@@ -435,11 +443,11 @@ namespace _Game
         }
 
         /// <summary>
-        /// One texture name per Character value, so the list can be indexed by Character.
+        /// One texture name per PirateAdventureCharacter value, so the list can be indexed by it.
         /// </summary>
         private void InitCharacterList()
         {
-            for (int index = 0; index < (int)Character.Max; ++index)
+            for (int index = 0; index < (int)PirateAdventureCharacter.Max; ++index)
             {
                 this.characters.Add("test_character");
             }

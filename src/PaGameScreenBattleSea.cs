@@ -254,7 +254,7 @@ namespace _Game
 			entityOurCrewStrength.SetText( "Your crew : " + gameScreen.playerStats[ ( int ) PlayerStatType.Crew ] );
 			entityTheirCrewStrength.SetText( "Enemy crew : " + enemyCrewStrength );
 
-			entityOurHullStrength.SetText( "Your hull : " + gameScreen.playerStats[ ( int ) PlayerStatType.ShipHullStrength ] );
+			entityOurHullStrength.SetText( "Your hull : " + gameScreen.playerStats[ ( int ) PlayerStatType.ShipHull ] );
 			entityTheirHullStrength.SetText( "Enemy hull : " + enemyHullStrength );
 
 			entityOurNumCannons.SetText( "Your cannons : " + gameScreen.playerStats[ ( int ) PlayerStatType.ShipNumCannons ] );
@@ -295,7 +295,7 @@ namespace _Game
 
 			// The hull check uses <= 0 because the player's hull is reduced without being clamped
 			// at zero.
-			if( 0 >= gameScreen.playerStats[ ( int ) PlayerStatType.ShipHullStrength ] )
+			if( 0 >= gameScreen.playerStats[ ( int ) PlayerStatType.ShipHull ] )
 			{
 				int v = GameBase.ptr.Rand.GetInt( 3 );
 				switch( v )
@@ -472,7 +472,7 @@ namespace _Game
 			// Our hull damage uses the same multiplier as our crew losses, so Retreat's 1.2 also
 			// increases hull damage.
 			int decreaseHullBy = ( int ) ( percentShipDestroyedByRound * ourCasualtiesMultiplier * shipPlayer.hullStrength );
-			gameScreen.UpdatePlayerStats( PlayerStatType.ShipHullStrength, -decreaseHullBy );
+			gameScreen.UpdatePlayerStats( PlayerStatType.ShipHull, -decreaseHullBy );
 
 			theirCasualties = ( int ) ( gameScreen.playerStats[ ( int ) PlayerStatType.ShipNumCannons ] * theirCasualtiesMultiplier );
 			if( theirCasualties > enemyCrewStrength )
