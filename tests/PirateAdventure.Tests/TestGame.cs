@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using _Core;
+using _Game;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace PirateAdventure.Tests
+{
+	/// <summary>
+	/// The real PaGame, started as Program starts it and then stepped frame by frame with chosen
+	/// keys held. Every game runs on one thread of its own, as a game's window needs.
+	/// </summary>
+	internal class TestGame : PaGame
+	{
+		private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+		private TimeSpan total;
+
+		static TestGame()
+		{
+			Thread thread = new Thread(() =>
+			{
+				foreach (Action action in work.GetConsumingEnumerable())
+				{
+					action();
+				}
+			});
+			thread.IsBackground = true;
+			thread.Start();
+		}
+
+		/// <summary>
+		/// Runs test on the game thread with a started game whose saves go to a new folder; the
+		/// game is a trial unless paid.
+		/// </summary>
+		public static void Run(Action<TestGame> test, bool paid = false)
+		{
+			Exception failure = null;
+			using (ManualResetEventSlim done = new ManualResetEventSlim())
+			{
+				work.Add(() =>
+				{
+					string saves = Path.Combine(Path.GetTempPath(), "pa-tests-" + Guid.NewGuid());
+					Environment.SetEnvironmentVariable("PIRATE_ADVENTURE_SAVE_DIR", saves);
+					Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(paid);
+					try
+					{
+						using (TestGame game = new TestGame())
+						{
+							game.RunOneFrame();
+							test(game);
+						}
+					}
+					catch (Exception ex)
+					{
+						failure = ex;
+					}
+					finally
+					{
+						Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(false);
+					}
+					done.Set();
+				});
+				done.Wait();
+			}
+			if (failure != null)
+			{
+				throw new Exception(failure.Message, failure);
+			}
+		}
+
+		/// <summary>
+		/// One frame of ms milliseconds with keys held.
+		/// </summary>
+		public void Step(int ms = 16, params Keys[] keys)
+		{
+			InputState.ReadKeyboard = () => new KeyboardState(keys);
+			total += TimeSpan.FromMilliseconds(ms);
+			GameTime time = new GameTime(total, TimeSpan.FromMilliseconds(ms));
+			Update(time);
+			Draw(time);
+		}
+
+		/// <summary>
+		/// Presses and releases keys, then lets a frame pass.
+		/// </summary>
+		public void Press(params Keys[] keys)
+		{
+			Step(16, keys);
+			Step(16);
+		}
+
+		/// <summary>
+		/// Frames of 50 ms until ms have passed.
+		/// </summary>
+		public void Wait(int ms)
+		{
+			for (int passed = 0; passed < ms; passed += 50)
+			{
+				Step(50);
+			}
+		}
+
+		public GameScreen Top
+		{
+			get { return screens[screens.Count - 1]; }
+		}
+
+		public List<GameScreen> Screens
+		{
+			get { return screens; }
+		}
+
+		public T Screen<T>() where T : GameScreen
+		{
+			return screens.OfType<T>().Last();
+		}
+
+		/// <summary>
+		/// A private field of a screen.
+		/// </summary>
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+		}
+
+		/// <summary>
+		/// The texts of the entities in a manager.
+		/// </summary>
+		public static List<string> Texts(EntityManager manager)
+		{
+			return manager.Select(entity => entity.GetText()).Where(text => text != null).ToList();
+		}
+
+		/// <summary>
+		/// Leaves the logo and presses Start's key on the title, so the main menu shows.
+		/// </summary>
+		public void ToMainMenu()
+		{
+			Wait(3100);
+			Press(Keys.Space);
+		}
+	}
+}
