@@ -143,6 +143,7 @@ namespace _Core
 				case FontType.Button:
 				case FontType.DefaultSmall:
 				case FontType.Hud:
+				case FontType.NormalFont:
 				case FontType.Substitute14:
 					return "fonts/FontSmall";
 				case FontType.Large:
