@@ -225,13 +225,12 @@ namespace _Game
         }
 
         /// <summary>
-        /// Reuses the map cell and scene name of the cliff edge, but it is reached from the
-        /// wreckage at (2, 2) and returns there. The (-2, 1) marker is set only while this text
-        /// shows.
+        /// Reuses the scene name of the cliff edge, but it is reached from the wreckage at (2, 2)
+        /// and returns there, so it keeps the wreckage's map cell.
         /// </summary>
         public void SkullIsland04SwampCliffEdgeSearchWreckage(Object sender, EventArgs args)
         {
-            AddMapPosition(-2, 1);
+            AddMapPosition(2, 2);
             mapLocationDescription = "Beach";
 
             // The SkullIslandSearchedWreckage flag makes the gold a one-time reward. Every later

@@ -228,7 +228,7 @@ namespace _Game
             this.mapStartLocation.Add(new Point(0, 0));
             this.mapLocationScale.Add(2.0f);
             this.mapStartScreenPosition.Add(new Point(500, 550));
-            this.mapStartLocation.Add(new Point(0, 0));
+            this.mapStartLocation.Add(new Point(0, 1));
             this.mapLocationScale.Add(1.0f);
             this.mapStartScreenPosition.Add(new Point(575, 550));
             this.mapStartLocation.Add(new Point(0, 0));

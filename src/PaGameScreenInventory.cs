@@ -252,7 +252,7 @@ namespace _Game{
             if ( actions.Contains(PirateAdventureAction.FoundPirateBayChestKey) && !actions.Contains(PirateAdventureAction.HideFoundPirateBayChestKey) ) {
                 text += "- An rusting iron key\n";
             }
-            if ( actions.Contains(PirateAdventureAction.FoundLantern) && !actions.Contains(PirateAdventureAction.FoundLantern) ) {
+            if ( actions.Contains(PirateAdventureAction.FoundLantern) && !actions.Contains(PirateAdventureAction.HideFoundLantern) ) {
                 text += "- A lantern, used for illuminating dark places\n";
             }
             // The same note reads differently once the bay has been discovered.

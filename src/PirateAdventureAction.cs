@@ -173,5 +173,8 @@ namespace _Game
 		SkullIslandSearchedWreckage,
 		SkullIslandVampireKiss,
 		SkullIslandVisitedBefore,
+
+		// Items hidden from the inventory once used, added after the saved values
+		HideFoundLantern,
 	}
 }

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
@@ -32,6 +35,11 @@ namespace _Core
 		public GameBase()
 		{
 			ptr = this;
+			// A disposed game shuts MonoGame's sound system down but leaves it marked as started,
+			// so a later game in the same process (each test starts one) could play nothing.
+			// Marked as not started, it starts again when the next sound is loaded.
+			FieldInfo soundSystemState = typeof(SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
+			soundSystemState.SetValue(null, Enum.Parse(soundSystemState.FieldType, "NotInitialized"));
 			graphics = new GraphicsDeviceManager(this);
 			graphics.PreferredBackBufferWidth = Resolution.Width;
 			graphics.PreferredBackBufferHeight = Resolution.Height;
