@@ -8,6 +8,7 @@ using System.Threading;
 using _Core;
 using _Game;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -52,6 +53,10 @@ namespace PirateAdventure.Tests
 					string saves = Path.Combine(Path.GetTempPath(), "pa-tests-" + Guid.NewGuid());
 					Environment.SetEnvironmentVariable("PIRATE_ADVENTURE_SAVE_DIR", saves);
 					Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(paid);
+					// Disposing a game shuts MonoGame's sound down but leaves it marked as started, so
+					// the next game in this process would have none: mark it not started again.
+					FieldInfo sound = typeof(SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
+					sound.SetValue(null, Enum.ToObject(sound.FieldType, 0));
 					try
 					{
 						using (TestGame game = new TestGame())
@@ -67,6 +72,35 @@ namespace PirateAdventure.Tests
 					finally
 					{
 						Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(false);
+					}
+					done.Set();
+				});
+				done.Wait();
+			}
+			if (failure != null)
+			{
+				throw new Exception(failure.Message, failure);
+			}
+		}
+
+		/// <summary>
+		/// Runs action on the game thread, after every game before it has been disposed, and
+		/// throws here what it threw, as the inner exception.
+		/// </summary>
+		public static void OnGameThread(Action action)
+		{
+			Exception failure = null;
+			using (ManualResetEventSlim done = new ManualResetEventSlim())
+			{
+				work.Add(() =>
+				{
+					try
+					{
+						action();
+					}
+					catch (Exception ex)
+					{
+						failure = ex;
 					}
 					done.Set();
 				});
