@@ -400,7 +400,7 @@ namespace _Game
                    "If you take them on, you will be doing Port Crown a service as well as winning some booty!",
                    CombatantType.Bandit, this.EnemyBattleStrength(5), new EventHandler(this.PortCrownBandits), new EventHandler(this.PortCrownForest4)));
             this.battles.Add(new Battle("Blondbeard and his men assume combat stances. You will have to fight them to the death!",
-                CombatantType.Bandit, this.EnemyBattleStrength(20), new EventHandler(this.PortCrownHillPath2), new EventHandler(this.PortCrownHillPath3), false));
+                CombatantType.Bandit, this.EnemyBattleStrength(20), new EventHandler(this.PortCrownHillPath3), new EventHandler(this.PortCrownHillPath2), false));
             this.battles.Add(new Battle("You come across the camp of a small band of outlaws in the forest. " +
                 "If you can defeat them, you may acquire some booty...", CombatantType.Bandit, this.EnemyBattleStrength(10),
                 new EventHandler(this.PortScummForest), new EventHandler(this.PortScummShops)));

@@ -81,7 +81,7 @@ namespace _Game
 			entityTheirShipDescription = EntityFactory.CreateText( "entityTheirShipDescription", FontType.PirateText36, Temp.Vector2( Resolution.SafeAreaXOffset + 500, Resolution.SafeAreaYOffset + 40 ), GetEnemyShipDescription(), ColorText );
 			entityManager.Add( entityTheirShipDescription );
 
-			entityOurCrewStrength = EntityFactory.CreateText( "entityOurCrewStrength", FontType.PirateText36, Temp.Vector2( Resolution.SafeAreaXOffset + 500, Resolution.SafeAreaYOffset + 60 ), "0", ColorText );
+			entityOurCrewStrength = EntityFactory.CreateText( "entityOurCrewStrength", FontType.PirateText36, Temp.Vector2( Resolution.SafeAreaXOffset + 100, Resolution.SafeAreaYOffset + 60 ), "0", ColorText );
 			entityManager.Add( entityOurCrewStrength );
 
 			entityTheirCrewStrength = EntityFactory.CreateText( "entityTheirCrewStrength", FontType.PirateText36, Temp.Vector2( Resolution.SafeAreaXOffset + 500, Resolution.SafeAreaYOffset + 60 ), "0", ColorText );

@@ -69,7 +69,7 @@ namespace _Game
         private int numDealerCards;
         private bool revealDealerScore;
 
-        private int stateTime;
+        private int stateTime = -1;
 
         private EntityManager entityManagerPlayingCards = new EntityManager();
         private Entity dealerFaceDownCard;

@@ -274,6 +274,7 @@ namespace _Game
 			menu.Add( gameScreen.actions.Contains(PirateAdventureAction.DerelictShipDiscovered) ? "Derelict Ship" : "undiscovered", 	new EventHandler( DerelictShip ), background, font ).UiState = gameScreen.actions.Contains(PirateAdventureAction.DerelictShipDiscovered) ? UiState.Unselected : UiState.Faded;
 			menu.Add( gameScreen.actions.Contains(PirateAdventureAction.SkullIslandDiscovered) ? "Skull Island" : "undiscovered", 	new EventHandler( SkullIsland ), background, font ).UiState = gameScreen.actions.Contains(PirateAdventureAction.SkullIslandDiscovered) ? UiState.Unselected : UiState.Faded;
 			menu.Add( gameScreen.actions.Contains(PirateAdventureAction.PortMossEasylayDiscovered) ? "Port Moss Easylay" : "undiscovered", 	new EventHandler( PortMossEasyLay ), background, font ).UiState = gameScreen.actions.Contains(PirateAdventureAction.PortMossEasylayDiscovered) ? UiState.Unselected : UiState.Faded;
+			menu.Add( "Sea battle", 	new EventHandler( SeaBattle ), background, font );
 
 			// Opens with the menu on the ocean map location, not on the current game location used
 			// for the ship's starting position.

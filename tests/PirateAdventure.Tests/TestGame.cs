@@ -8,6 +8,7 @@ using System.Threading;
 using _Core;
 using _Game;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -52,6 +53,11 @@ namespace PirateAdventure.Tests
 					string saves = Path.Combine(Path.GetTempPath(), "pa-tests-" + Guid.NewGuid());
 					Environment.SetEnvironmentVariable("PIRATE_ADVENTURE_SAVE_DIR", saves);
 					Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(paid);
+					// The last game's Dispose shut MonoGame's sound system down but left it
+					// marked as started; marked as not started, it starts again with this game's
+					// first sound.
+					FieldInfo soundSystemState = typeof(SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
+					soundSystemState.SetValue(null, Enum.Parse(soundSystemState.FieldType, "NotInitialized"));
 					try
 					{
 						using (TestGame game = new TestGame())
@@ -79,7 +85,9 @@ namespace PirateAdventure.Tests
 		}
 
 		/// <summary>
-		/// One frame of ms milliseconds with keys held.
+		/// One frame of ms milliseconds with keys held, drawn and presented as the game's own loop
+		/// does it (a frame left unpresented can hang Mesa's software renderer when the game is
+		/// disposed).
 		/// </summary>
 		public void Step(int ms = 16, params Keys[] keys)
 		{
@@ -87,7 +95,11 @@ namespace PirateAdventure.Tests
 			total += TimeSpan.FromMilliseconds(ms);
 			GameTime time = new GameTime(total, TimeSpan.FromMilliseconds(ms));
 			Update(time);
-			Draw(time);
+			if (BeginDraw())
+			{
+				Draw(time);
+				EndDraw();
+			}
 		}
 
 		/// <summary>
