@@ -45,42 +45,28 @@ namespace PirateAdventure.Tests
 		/// </summary>
 		public static void Run(Action<TestGame> test, bool paid = false)
 		{
-			Exception failure = null;
-			using (ManualResetEventSlim done = new ManualResetEventSlim())
+			OnGameThread(() =>
 			{
-				work.Add(() =>
+				string saves = Path.Combine(Path.GetTempPath(), "pa-tests-" + Guid.NewGuid());
+				Environment.SetEnvironmentVariable("PIRATE_ADVENTURE_SAVE_DIR", saves);
+				Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(paid);
+				// Disposing a game shuts MonoGame's sound down but leaves it marked as started, so
+				// the next game in this process would have none: mark it not started again.
+				FieldInfo sound = typeof(SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
+				sound.SetValue(null, Enum.ToObject(sound.FieldType, 0));
+				try
 				{
-					string saves = Path.Combine(Path.GetTempPath(), "pa-tests-" + Guid.NewGuid());
-					Environment.SetEnvironmentVariable("PIRATE_ADVENTURE_SAVE_DIR", saves);
-					Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(paid);
-					// Disposing a game shuts MonoGame's sound down but leaves it marked as started, so
-					// the next game in this process would have none: mark it not started again.
-					FieldInfo sound = typeof(SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
-					sound.SetValue(null, Enum.ToObject(sound.FieldType, 0));
-					try
+					using (TestGame game = new TestGame())
 					{
-						using (TestGame game = new TestGame())
-						{
-							game.RunOneFrame();
-							test(game);
-						}
+						game.RunOneFrame();
+						test(game);
 					}
-					catch (Exception ex)
-					{
-						failure = ex;
-					}
-					finally
-					{
-						Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(false);
-					}
-					done.Set();
-				});
-				done.Wait();
-			}
-			if (failure != null)
-			{
-				throw new Exception(failure.Message, failure);
-			}
+				}
+				finally
+				{
+					Microsoft.Xna.Framework.GamerServices.Guide.SetPaidForTest(false);
+				}
+			});
 		}
 
 		/// <summary>
@@ -113,7 +99,9 @@ namespace PirateAdventure.Tests
 		}
 
 		/// <summary>
-		/// One frame of ms milliseconds with keys held.
+		/// One frame of ms milliseconds with keys held, drawn and presented as the game's own loop
+		/// does it (a frame left unpresented can hang Mesa's software renderer when the game is
+		/// disposed).
 		/// </summary>
 		public void Step(int ms = 16, params Keys[] keys)
 		{
@@ -121,7 +109,11 @@ namespace PirateAdventure.Tests
 			total += TimeSpan.FromMilliseconds(ms);
 			GameTime time = new GameTime(total, TimeSpan.FromMilliseconds(ms));
 			Update(time);
-			Draw(time);
+			if (BeginDraw())
+			{
+				Draw(time);
+				EndDraw();
+			}
 		}
 
 		/// <summary>
