@@ -41,11 +41,11 @@ namespace PirateAdventure.Tests
 				}
 				PaGameScreen screen = Assert.IsType<PaGameScreen>(game.Top);
 				Assert.Equal(2, game.Screens.Count);
-				Assert.Contains("slip away from the jail", Text(screen));
-				Assert.Equal(new[] { "Continue" }, Choices(screen));
+				Assert.Contains("slip away from the jail", TestGame.SceneText(screen));
+				Assert.Equal(new[] { "Continue" }, TestGame.Choices(screen));
 				game.Press(Keys.Down);
-				Assert.Contains("eastern end of the harbor", Text(screen));
-				Assert.Equal(new[] { "West to central harbor", "North to edge of harbor", "Speak to \"Madame Tutorial\"" }, Choices(screen));
+				Assert.Contains("eastern end of the harbor", TestGame.SceneText(screen));
+				Assert.Equal(new[] { "West to central harbor", "North to edge of harbor", "Speak to \"Madame Tutorial\"" }, TestGame.Choices(screen));
 			});
 		}
 
@@ -54,10 +54,10 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = Harbour(game);
+				PaGameScreen screen = game.Harbour();
 				EntityManager portrait = TestGame.Field<EntityManager>(screen, "entityManagerCharacter");
 				game.Press(Keys.Down);
-				Assert.StartsWith("\"Ahoy there", Text(screen));
+				Assert.StartsWith("\"Ahoy there", TestGame.SceneText(screen));
 				Assert.InRange(LongestLine(screen), 30, 35);
 				Assert.Equal(2, portrait.Count);
 				Assert.Equal(Color.Black, portrait[0].Color);
@@ -65,13 +65,13 @@ namespace PirateAdventure.Tests
 				game.Press(Keys.Down);
 				Assert.Equal(0, portrait.Count);
 				game.Press(Keys.Left);
-				Assert.Contains("You are in Port Crown harbor.", Text(screen));
+				Assert.Contains("You are in Port Crown harbor.", TestGame.SceneText(screen));
 				Assert.Equal(PirateAdventureMap.PortCrown, screen.map);
 				game.Wait(300);
 				EntityManager backgrounds = TestGame.Field<EntityManager>(screen, "entityManagerBackground");
 				Assert.Single(backgrounds);
 				game.Press(Keys.Down);
-				Assert.Contains("bustling town square", Text(screen));
+				Assert.Contains("bustling town square", TestGame.SceneText(screen));
 				Assert.InRange(LongestLine(screen), 50, 55);
 				Assert.Equal("textures/backgrounds/house_outside_1", TestGame.Field<string>(screen, "background"));
 				Assert.Equal(2, backgrounds.Count);
@@ -85,7 +85,7 @@ namespace PirateAdventure.Tests
 				AssertChoice(screen, "North to central harbor", "button_y", new Vector2(Resolution.WidthHalf - 104, y - 100));
 				AssertChoice(screen, "South to town shops", "button_a", new Vector2(Resolution.WidthHalf - 104, y));
 				game.Press(Keys.Right);
-				Assert.Contains("entrance to the main fort", Text(screen));
+				Assert.Contains("entrance to the main fort", TestGame.SceneText(screen));
 			});
 		}
 
@@ -94,7 +94,7 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = Harbour(game);
+				PaGameScreen screen = game.Harbour();
 				game.Press(Keys.M);
 				Assert.Same(screen, game.Top);
 				game.Press(Keys.Left);
@@ -123,7 +123,7 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = Harbour(game);
+				PaGameScreen screen = game.Harbour();
 				game.Press(Keys.I);
 				Assert.Same(screen, game.Top);
 				screen.playerStats[(int)PlayerStatType.Gold] = 100;
@@ -131,7 +131,7 @@ namespace PirateAdventure.Tests
 				{
 					game.Press(key);
 				}
-				Assert.Contains("proud owner of a robust lantern", Text(screen));
+				Assert.Contains("proud owner of a robust lantern", TestGame.SceneText(screen));
 				Assert.Contains(PirateAdventureAction.FoundLantern, screen.actions);
 				Assert.Equal(50, screen.playerStats[(int)PlayerStatType.Gold]);
 				game.Press(Keys.I);
@@ -161,7 +161,7 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = Harbour(game);
+				PaGameScreen screen = game.Harbour();
 				game.Press(Keys.Escape);
 				UIMenu menu = TestGame.Field<UIMenu>(Assert.IsType<PaMainMenuScreenOptions>(game.Top), "menu");
 				Assert.Equal(new[] { "Resume game", "Purchase", "Sound Effects: Turn off", "Music: Turn off", "Voice: Turn off", "Exit to main menu" },
@@ -193,7 +193,7 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = Harbour(game);
+				PaGameScreen screen = game.Harbour();
 				Assert.Equal(0, screen.playerStats[(int)PlayerStatType.ShipHull]);
 				screen.playerStats[(int)PlayerStatType.ShipType] = (int)PirateAdventureShipType.Sloop;
 				screen.playerStats[(int)PlayerStatType.ShipHull] = 1;
@@ -211,22 +211,22 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = Harbour(game);
+				PaGameScreen screen = game.Harbour();
 				AddMirrorPieces(screen);
 				screen.PortCrownHillPath2(screen, EventArgs.Empty);
 				game.Press(Keys.Down);
-				Assert.Contains("collect the mirror pieces for me", Text(screen));
+				Assert.Contains("collect the mirror pieces for me", TestGame.SceneText(screen));
 				game.Press(Keys.Down);
 				game.Press(Keys.Left);
 				AssertEnding(game, "You hand over all the magical mirror pieces to Blondbeard");
-				screen = NewGame(game);
+				screen = game.NewGame();
 				AddMirrorPieces(screen);
 				screen.actions.Add(PirateAdventureAction.PortCrownGovernessMissionInProgress);
 				screen.PortCrownHillMansion9(screen, EventArgs.Empty);
 				game.Press(Keys.Down);
-				Assert.Contains("you actually completed my mission", Text(screen));
+				Assert.Contains("you actually completed my mission", TestGame.SceneText(screen));
 				game.Press(Keys.Down);
-				Assert.Equal(new[] { "Lapsed nun", "Amazonian debater", "Lagoon temptress", "Exotic alchemist" }, Choices(screen));
+				Assert.Equal(new[] { "Lapsed nun", "Amazonian debater", "Lagoon temptress", "Exotic alchemist" }, TestGame.Choices(screen));
 				game.Press(Keys.Up);
 				AssertEnding(game, "Amazonian partner");
 			});
@@ -237,7 +237,7 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = Harbour(game);
+				PaGameScreen screen = game.Harbour();
 				screen.CannibalIslandStart(screen, EventArgs.Empty);
 				game.Step();
 				game.Press(Keys.M);
@@ -249,44 +249,10 @@ namespace PirateAdventure.Tests
 				screen.SkullIslandStart(screen, EventArgs.Empty);
 				screen.SkullIsland43BeachWreckage(screen, EventArgs.Empty);
 				game.Press(Keys.Up);
-				Assert.Contains("You search the wreckage", Text(screen));
+				Assert.Contains("You search the wreckage", TestGame.SceneText(screen));
 				Assert.Equal(new Point(2, 2), screen.mapCurrentLocation);
 				Assert.DoesNotContain(new Point(-2, 1), screen.mapLocationsRevealed[(int)PirateAdventureMap.SkullIsland]);
 			});
-		}
-
-		/// <summary>
-		/// Chooses New game on the main menu and dismisses both intro pages with A once their
-		/// Continue shows; the game screen is then on top with the escape text.
-		/// </summary>
-		private static PaGameScreen NewGame(TestGame game)
-		{
-			game.Press(Keys.Enter);
-			for (int page = 0; page < 2; ++page)
-			{
-				game.Wait(550);
-				game.Press(Keys.A);
-			}
-			return Assert.IsType<PaGameScreen>(game.Top);
-		}
-
-		/// <summary>
-		/// A new game at Port Crown's east harbour, past the escape text.
-		/// </summary>
-		private static PaGameScreen Harbour(TestGame game)
-		{
-			game.ToMainMenu();
-			PaGameScreen screen = NewGame(game);
-			game.Press(Keys.Down);
-			return screen;
-		}
-
-		/// <summary>
-		/// The newest scene text, unwrapped.
-		/// </summary>
-		private static string Text(PaGameScreen screen)
-		{
-			return TestGame.Texts(TestGame.Field<EntityManager>(screen, "entityManagerText")).Last().Replace('\n', ' ');
 		}
 
 		/// <summary>
@@ -295,14 +261,6 @@ namespace PirateAdventure.Tests
 		private static int LongestLine(PaGameScreen screen)
 		{
 			return TestGame.Texts(TestGame.Field<EntityManager>(screen, "entityManagerText")).Last().Split('\n').Max(line => line.Length);
-		}
-
-		/// <summary>
-		/// The labels of the scene's choices, without the room left for their icons.
-		/// </summary>
-		private static List<string> Choices(PaGameScreen screen)
-		{
-			return TestGame.Texts(TestGame.Field<EntityManager>(screen, "entityManagerChoices")).Select(text => text.Trim()).ToList();
 		}
 
 		/// <summary>
@@ -335,7 +293,7 @@ namespace PirateAdventure.Tests
 		/// <summary>
 		/// Gives the player all seven mirror pieces.
 		/// </summary>
-		private static void AddMirrorPieces(PaGameScreen screen)
+		internal static void AddMirrorPieces(PaGameScreen screen)
 		{
 			screen.actions.AddRange(Enum.GetValues<PirateAdventureAction>().Where(action => action.ToString().StartsWith("FoundMirrorPiece")));
 		}

@@ -31,23 +31,23 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 200, 41);
-				Walk(game, toBandits);
+				PaGameScreen screen = game.Harbour(200, 41);
+				game.Walk(toBandits);
 				PaGameScreenBattleLand battle = Assert.IsType<PaGameScreenBattleLand>(game.Top);
-				Assert.Contains("bandits in a forest clearing", LastText(battle));
-				Assert.Equal(new[] { "Use melee weapons", "Use ranged weapons", "Sneak attack", "Withdraw" }, Choices(battle));
+				Assert.Contains("bandits in a forest clearing", TestGame.SceneText(battle));
+				Assert.Equal(new[] { "Use melee weapons", "Use ranged weapons", "Sneak attack", "Withdraw" }, TestGame.Choices(battle));
 				game.Press(Keys.Left);
 				Assert.Equal(0, screen.battles[(int)BattleEnemy.PortCrownBandits].strength);
 				Assert.InRange(screen.playerStats[(int)PlayerStatType.Crew], 38, 39);
 				Assert.InRange(screen.playerStats[(int)PlayerStatType.Gold], 250, 299);
-				Assert.Equal(new[] { "Continue" }, Choices(battle));
+				Assert.Equal(new[] { "Continue" }, TestGame.Choices(battle));
 				game.Press(Keys.Down);
 				Assert.IsType<PaGameScreen>(game.Top);
-				Assert.Contains("bodies of slain bandits", LastText(screen));
+				Assert.Contains("bodies of slain bandits", TestGame.SceneText(screen));
 				Assert.Equal(BattleEnemy.Max, screen.battleEnemy);
-				Walk(game, Keys.Down, Keys.Up);
+				game.Walk(Keys.Down, Keys.Up);
 				Assert.IsType<PaGameScreen>(game.Top);
-				Assert.Equal(new[] { "Search bodies", "South into forest" }, Choices(screen));
+				Assert.Equal(new[] { "Search bodies", "South into forest" }, TestGame.Choices(screen));
 			});
 		}
 
@@ -56,15 +56,15 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 200, 41);
-				Walk(game, toBandits);
+				PaGameScreen screen = game.Harbour(200, 41);
+				game.Walk(toBandits);
 				PaGameScreenBattleLand battle = Assert.IsType<PaGameScreenBattleLand>(game.Top);
 				game.Press(Keys.Down);
-				Assert.Equal(new[] { "Continue" }, Choices(battle));
+				Assert.Equal(new[] { "Continue" }, TestGame.Choices(battle));
 				game.Press(Keys.Down);
 				Assert.IsType<PaGameScreen>(game.Top);
 				Assert.Equal(new Point(-2, -7), screen.mapCurrentLocation);
-				Assert.Equal(new[] { "East into forest", "North into forest" }, Choices(screen));
+				Assert.Equal(new[] { "East into forest", "North into forest" }, TestGame.Choices(screen));
 				Assert.Equal(8, screen.battles[(int)BattleEnemy.PortCrownBandits].strength);
 				Assert.Equal(41, screen.playerStats[(int)PlayerStatType.Crew]);
 				Assert.Equal(BattleEnemy.Max, screen.battleEnemy);
@@ -76,18 +76,13 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 0, 1);
-				foreach (PirateAdventureAction piece in new[] { PirateAdventureAction.FoundMirrorPieceCannibalIsland, PirateAdventureAction.FoundMirrorPieceCastawayIsland,
-					PirateAdventureAction.FoundMirrorPieceDerelictShip, PirateAdventureAction.FoundMirrorPieceIsleOfTheAmazonians, PirateAdventureAction.FoundMirrorPieceMonsterIsland,
-					PirateAdventureAction.FoundMirrorPiecePortSpice, PirateAdventureAction.FoundMirrorPieceShipwreckReef })
-				{
-					screen.AddAction(piece);
-				}
+				PaGameScreen screen = game.Harbour(0, 1);
+				AdventureTests.AddMirrorPieces(screen);
 				// Down the hill path to Blondbeard, past his speech, then "Fight Blondbeard".
-				Walk(game, Keys.Left, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Right);
+				game.Walk(Keys.Left, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Right);
 				PaGameScreenBattleLand battle = Assert.IsType<PaGameScreenBattleLand>(game.Top);
-				Assert.Contains("at least 6", LastText(battle));
-				Assert.Equal(new[] { "Retreat" }, Choices(battle));
+				Assert.Contains("at least 6", TestGame.SceneText(battle));
+				Assert.Equal(new[] { "Retreat" }, TestGame.Choices(battle));
 				game.Press(Keys.Down);
 				Assert.IsType<PaGameScreen>(game.Top);
 				Assert.Equal(new Point(0, -6), screen.mapCurrentLocation);
@@ -101,23 +96,23 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 200, 1);
+				PaGameScreen screen = game.Harbour(200, 1);
 				StackDeck(game,
 					12, 11, 4, 5, 10,
 					9, 21, 22, 31, 25,
 					9, 10, 22, 23,
 					9, 1, 22, 31);
-				Walk(game, toBlackjack);
+				game.Walk(toBlackjack);
 				PaGameScreenBlackjack table = Assert.IsType<PaGameScreenBlackjack>(game.Top);
-				Assert.Equal(new[] { "Yes", "No" }, Choices(table));
+				Assert.Equal(new[] { "Yes", "No" }, TestGame.Choices(table));
 				game.Press(Keys.Left);
-				Assert.Equal(new[] { "Continue" }, Choices(table));
+				Assert.Equal(new[] { "Continue" }, TestGame.Choices(table));
 				game.Press(Keys.Down);
-				Assert.Equal(new[] { "Bet 10", "Bet 50", "Bet 100", "Leave game" }, Choices(table));
+				Assert.Equal(new[] { "Bet 10", "Bet 50", "Bet 100", "Leave game" }, TestGame.Choices(table));
 				// K, Q and then J: bust.
 				Round(game, Keys.Left, Keys.Right);
 				Assert.Equal(190, screen.playerStats[(int)PlayerStatType.Gold]);
-				Assert.Equal(new[] { "Play again", "Leave game" }, Choices(table));
+				Assert.Equal(new[] { "Play again", "Leave game" }, TestGame.Choices(table));
 				// 19 stands; the dealer draws from 16 to 26.
 				game.Press(Keys.Left);
 				Round(game, Keys.Up, Keys.Left);
@@ -131,7 +126,7 @@ namespace PirateAdventure.Tests
 				Round(game, Keys.Left, Keys.Left);
 				Assert.Equal(230, screen.playerStats[(int)PlayerStatType.Gold]);
 				game.Press(Keys.Right);
-				Assert.Contains("30", LastText(table));
+				Assert.Contains("30", TestGame.SceneText(table));
 				Pass(game, 3100);
 				Assert.IsType<PaGameScreen>(game.Top);
 			});
@@ -142,35 +137,15 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				NewGame(game, 200, 1);
-				Walk(game, toBlackjack);
-				Walk(game, Keys.Right, Keys.Down);
+				game.Harbour(200, 1);
+				game.Walk(toBlackjack);
+				game.Walk(Keys.Right, Keys.Down);
 				Assert.IsType<PaGameScreen>(game.Top);
 				game.Press(Keys.Up);
 				PaGameScreenBlackjack table = Assert.IsType<PaGameScreenBlackjack>(game.Top);
 				game.Wait(500);
-				Assert.Equal(new[] { "Bet 10", "Bet 50", "Bet 100", "Leave game" }, Choices(table));
+				Assert.Equal(new[] { "Bet 10", "Bet 50", "Bet 100", "Leave game" }, TestGame.Choices(table));
 			});
-		}
-
-		/// <summary>
-		/// Starts a new game through the main menu and both intro pages, sets gold and crew, and
-		/// leaves it at the east harbour after the escape text.
-		/// </summary>
-		private static PaGameScreen NewGame(TestGame game, int gold, int crew)
-		{
-			game.ToMainMenu();
-			game.Press(Keys.Enter);
-			for (int page = 0; page < 2; ++page)
-			{
-				game.Wait(600);
-				game.Press(Keys.A);
-			}
-			PaGameScreen screen = Assert.IsType<PaGameScreen>(game.Top);
-			screen.playerStats[(int)PlayerStatType.Gold] = gold;
-			screen.playerStats[(int)PlayerStatType.Crew] = crew;
-			game.Press(Keys.Down);
-			return screen;
 		}
 
 		/// <summary>
@@ -201,24 +176,6 @@ namespace PirateAdventure.Tests
 			{
 				game.Step(250);
 			}
-		}
-
-		private static void Walk(TestGame game, params Keys[] keys)
-		{
-			foreach (Keys key in keys)
-			{
-				game.Press(key);
-			}
-		}
-
-		private static string LastText(GameScreen screen)
-		{
-			return TestGame.Texts(TestGame.Field<EntityManager>(screen, "entityManagerText")).Last().Replace('\n', ' ');
-		}
-
-		private static string[] Choices(GameScreen screen)
-		{
-			return TestGame.Texts(TestGame.Field<EntityManager>(screen, "entityManagerChoices")).Select(text => text.Trim()).ToArray();
 		}
 
 		private sealed class StackedDeck : Random

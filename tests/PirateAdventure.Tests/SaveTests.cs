@@ -87,13 +87,7 @@ namespace PirateAdventure.Tests
 		/// </summary>
 		private static PaGameScreen ToSavePoint(TestGame game)
 		{
-			MenuTests.Choose(game, MenuTests.Menu(game), "New game");
-			for (int part = 0; part < 2; part++)
-			{
-				game.Wait(600);
-				game.Press(Keys.A);
-			}
-			PaGameScreen screen = Assert.IsType<PaGameScreen>(game.Top);
+			PaGameScreen screen = game.NewGame();
 			game.Press(Keys.Down);
 			game.Press(Keys.Left);
 			Assert.Equal(PirateAdventureLocation.Max, screen.gameLocation);

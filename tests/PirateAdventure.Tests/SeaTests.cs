@@ -18,7 +18,7 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 1000);
+				PaGameScreen screen = game.Harbour(1000);
 				PaGameScreenShipyard shipyard = ToShipyard(game);
 				UIMenu menu = TestGame.Field<UIMenu>(shipyard, "menu");
 				Assert.Equal(2, menu.SelectionIndex());
@@ -41,7 +41,7 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 430);
+				PaGameScreen screen = game.Harbour(430);
 				GiveSloop(screen, 2);
 				screen.playerStats[(int)PlayerStatType.ShipHull] = 10;
 				PaGameScreenShipyard shipyard = ToShipyard(game);
@@ -66,15 +66,15 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 0);
-				Walk(game, Keys.Left, Keys.Up);
-				Assert.Contains("swim your way", SceneText(screen));
+				PaGameScreen screen = game.Harbour(0);
+				game.Walk(Keys.Left, Keys.Up);
+				Assert.Contains("swim your way", TestGame.SceneText(screen));
 				GiveSloop(screen, 1);
-				Walk(game, Keys.Down, Keys.Up);
-				Assert.Contains("your ship is without a crew", SceneText(screen));
+				game.Walk(Keys.Down, Keys.Up);
+				Assert.Contains("your ship is without a crew", TestGame.SceneText(screen));
 				Assert.IsType<PaGameScreen>(game.Top);
 				screen.playerStats[(int)PlayerStatType.Crew] = 40;
-				Walk(game, Keys.Down, Keys.Up);
+				game.Walk(Keys.Down, Keys.Up);
 				Assert.IsType<PaGameScreenOcean>(game.Top);
 			});
 		}
@@ -84,9 +84,9 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 0);
+				PaGameScreen screen = game.Harbour(0);
 				GiveSloop(screen, 40);
-				Walk(game, Keys.Left, Keys.Up);
+				game.Walk(Keys.Left, Keys.Up);
 				PaGameScreenOcean ocean = Assert.IsType<PaGameScreenOcean>(game.Top);
 				UIMenu menu = TestGame.Field<UIMenu>(ocean, "menu");
 				Entity ship = TestGame.Field<Entity>(ocean, "entityShip");
@@ -101,15 +101,15 @@ namespace PirateAdventure.Tests
 				Assert.IsType<PaGameScreenInventory>(game.Top);
 				game.Press(Keys.Escape);
 				Assert.Same(ocean, game.Top);
-				Walk(game, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down);
+				game.Walk(Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down);
 				Assert.Equal(12, menu.SelectionIndex());
 				game.Press(Keys.Escape);
 				Assert.IsType<PaGameScreen>(game.Top);
-				Assert.Contains("You are in Port Crown harbor", SceneText(screen));
+				Assert.Contains("You are in Port Crown harbor", TestGame.SceneText(screen));
 				game.Press(Keys.Up);
 				Choose(game, TestGame.Field<UIMenu>(game.Top, "menu"), 1);
 				Assert.IsType<PaGameScreen>(game.Top);
-				Assert.Contains("moored at the dock in Port Scumm", SceneText(screen));
+				Assert.Contains("moored at the dock in Port Scumm", TestGame.SceneText(screen));
 				Assert.Equal(PirateAdventureLocation.PortScumm, screen.oceanMapLocation);
 			});
 		}
@@ -119,19 +119,19 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 0);
+				PaGameScreen screen = game.Harbour(0);
 				GiveSloop(screen, 41);
 				PaGameScreenBattleSea battle = ToSeaBattle(game);
-				Assert.Equal(new[] { "Fire cannons", "Board enemy ship", "Request their surrender", "Withdraw" }, Choices(battle));
+				Assert.Equal(new[] { "Fire cannons", "Board enemy ship", "Request their surrender", "Withdraw" }, TestGame.Choices(battle));
 				Assert.Equal(TestGame.Field<Entity>(battle, "entityOurHullStrength").Position.X, TestGame.Field<Entity>(battle, "entityOurCrewStrength").Position.X);
 				game.Press(Keys.Left);
 				Assert.InRange(screen.playerStats[(int)PlayerStatType.ShipHull], 15, 16);
 				Assert.InRange(screen.playerStats[(int)PlayerStatType.Crew], 16, 28);
-				for (int round = 0; round < 10 && Choices(battle).Contains("Fire cannons"); ++round)
+				for (int round = 0; round < 10 && TestGame.Choices(battle).Contains("Fire cannons"); ++round)
 				{
 					game.Press(Keys.Left);
 				}
-				Assert.Contains(Assert.Single(Choices(battle)), new[] { "Continue", "Retreat" });
+				Assert.Contains(Assert.Single(TestGame.Choices(battle)), new[] { "Continue", "Retreat" });
 				game.Press(Keys.Down);
 				Assert.IsType<PaGameScreenOcean>(game.Top);
 			});
@@ -142,11 +142,11 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 0);
+				PaGameScreen screen = game.Harbour(0);
 				GiveSloop(screen, 41);
 				PaGameScreenBattleSea battle = ToSeaBattle(game);
 				game.Press(Keys.Down);
-				Assert.Equal(new[] { "Continue" }, Choices(battle));
+				Assert.Equal(new[] { "Continue" }, TestGame.Choices(battle));
 				Assert.Equal(new[] { 0, 41, 0, 20, 100, 20 }, Stats(screen));
 				game.Press(Keys.Down);
 				Assert.IsType<PaGameScreenOcean>(game.Top);
@@ -155,9 +155,9 @@ namespace PirateAdventure.Tests
 				game.Press(Keys.Up);
 				Assert.True(screen.playerStats[(int)PlayerStatType.Crew] < 41);
 				Assert.True(screen.playerStats[(int)PlayerStatType.ShipHull] < 20);
-				Assert.Equal(new[] { "Fire cannons", "Board enemy ship", "Retreat" }, Choices(battle));
+				Assert.Equal(new[] { "Fire cannons", "Board enemy ship", "Retreat" }, TestGame.Choices(battle));
 				game.Press(Keys.Down);
-				Assert.Contains(Assert.Single(Choices(battle)), new[] { "Continue", "Retreat" });
+				Assert.Contains(Assert.Single(TestGame.Choices(battle)), new[] { "Continue", "Retreat" });
 				game.Press(Keys.Down);
 				Assert.IsType<PaGameScreenOcean>(game.Top);
 			});
@@ -168,13 +168,13 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 0);
+				PaGameScreen screen = game.Harbour(0);
 				GiveSloop(screen, 41);
 				screen.playerStats[(int)PlayerStatType.ShipHull] = 1;
 				PaGameScreenBattleSea battle = ToSeaBattle(game);
 				game.Press(Keys.Left);
 				Assert.Equal(0, screen.playerStats[(int)PlayerStatType.ShipHull]);
-				Assert.Equal(new[] { "Continue" }, Choices(battle));
+				Assert.Equal(new[] { "Continue" }, TestGame.Choices(battle));
 				game.Press(Keys.Down);
 				game.Press(Keys.Escape);
 				Assert.IsType<PaScrollingTextScreen>(game.Top);
@@ -187,43 +187,24 @@ namespace PirateAdventure.Tests
 		{
 			TestGame.Run(game =>
 			{
-				PaGameScreen screen = NewGame(game, 2500);
+				PaGameScreen screen = game.Harbour(2500);
 				Choose(game, TestGame.Field<UIMenu>(ToShipyard(game), "menu"), 2);
 				game.Press(Keys.Escape);
-				Walk(game, Keys.Right, Keys.Right, Keys.Up);
+				game.Walk(Keys.Right, Keys.Right, Keys.Up);
 				Choose(game, TestGame.Field<UIMenu>(game.Top, "menu"), 6);
-				Assert.Contains("frigate or more", SceneText(screen));
-				Assert.Equal(new[] { "Continue" }, Choices(screen));
+				Assert.Contains("frigate or more", TestGame.SceneText(screen));
+				Assert.Equal(new[] { "Continue" }, TestGame.Choices(screen));
 				game.Press(Keys.Down);
 				Choose(game, TestGame.Field<UIMenu>(game.Top, "menu"), 0);
-				Walk(game, Keys.Left, Keys.Left, Keys.Left);
+				game.Walk(Keys.Left, Keys.Left, Keys.Left);
 				Choose(game, TestGame.Field<UIMenu>(game.Top, "menu"), 6);
 				Assert.Equal((int)PirateAdventureShipType.Frigate, screen.playerStats[(int)PlayerStatType.ShipType]);
 				game.Press(Keys.Escape);
-				Walk(game, Keys.Right, Keys.Right, Keys.Up);
+				game.Walk(Keys.Right, Keys.Right, Keys.Up);
 				Choose(game, TestGame.Field<UIMenu>(game.Top, "menu"), 6);
-				Assert.Contains("a Kraken emerges", SceneText(screen));
-				Assert.Equal(new[] { "Fire at Kraken", "Capture Kraken", "Flee" }, Choices(screen));
+				Assert.Contains("a Kraken emerges", TestGame.SceneText(screen));
+				Assert.Equal(new[] { "Fire at Kraken", "Capture Kraken", "Flee" }, TestGame.Choices(screen));
 			});
-		}
-
-		/// <summary>
-		/// Starts a new game through the main menu and both intro pages, gives it gold, and
-		/// leaves it at the east harbour after the escape text.
-		/// </summary>
-		private static PaGameScreen NewGame(TestGame game, int gold)
-		{
-			game.ToMainMenu();
-			game.Press(Keys.Enter);
-			for (int page = 0; page < 2; ++page)
-			{
-				game.Wait(600);
-				game.Press(Keys.A);
-			}
-			PaGameScreen screen = Assert.IsType<PaGameScreen>(game.Top);
-			screen.playerStats[(int)PlayerStatType.Gold] = gold;
-			game.Press(Keys.Down);
-			return screen;
 		}
 
 		/// <summary>
@@ -243,7 +224,7 @@ namespace PirateAdventure.Tests
 		/// </summary>
 		private static PaGameScreenShipyard ToShipyard(TestGame game)
 		{
-			Walk(game, Keys.Left, Keys.Left, Keys.Left, Keys.Left);
+			game.Walk(Keys.Left, Keys.Left, Keys.Left, Keys.Left);
 			return Assert.IsType<PaGameScreenShipyard>(game.Top);
 		}
 
@@ -252,7 +233,7 @@ namespace PirateAdventure.Tests
 		/// </summary>
 		private static PaGameScreenBattleSea ToSeaBattle(TestGame game)
 		{
-			Walk(game, Keys.Left, Keys.Up);
+			game.Walk(Keys.Left, Keys.Up);
 			Choose(game, TestGame.Field<UIMenu>(game.Top, "menu"), 12);
 			return Assert.IsType<PaGameScreenBattleSea>(game.Top);
 		}
@@ -271,14 +252,6 @@ namespace PirateAdventure.Tests
 			game.Press(Keys.Enter);
 		}
 
-		private static void Walk(TestGame game, params Keys[] keys)
-		{
-			foreach (Keys key in keys)
-			{
-				game.Press(key);
-			}
-		}
-
 		/// <summary>
 		/// Gold, crew, ship type, hull, speed and cannons.
 		/// </summary>
@@ -288,14 +261,5 @@ namespace PirateAdventure.Tests
 				.Select(stat => screen.playerStats[(int)stat]).ToArray();
 		}
 
-		private static string SceneText(GameScreen screen)
-		{
-			return TestGame.Texts(TestGame.Field<EntityManager>(screen, "entityManagerText")).Last().Replace('\n', ' ');
-		}
-
-		private static string[] Choices(GameScreen screen)
-		{
-			return TestGame.Texts(TestGame.Field<EntityManager>(screen, "entityManagerChoices")).Select(text => text.Trim()).ToArray();
-		}
 	}
 }

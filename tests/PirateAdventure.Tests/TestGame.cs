@@ -168,6 +168,62 @@ namespace PirateAdventure.Tests
 		}
 
 		/// <summary>
+		/// Chooses New game on the main menu and dismisses both intro pages once their Continue
+		/// shows; the game screen is then on top with the escape text.
+		/// </summary>
+		public PaGameScreen NewGame()
+		{
+			Press(Keys.Enter);
+			for (int page = 0; page < 2; ++page)
+			{
+				Wait(600);
+				Press(Keys.A);
+			}
+			return Assert.IsType<PaGameScreen>(Top);
+		}
+
+		/// <summary>
+		/// A new game from the start, with gold and crew, at Port Crown's east harbour past the
+		/// escape text.
+		/// </summary>
+		public PaGameScreen Harbour(int gold = 0, int crew = 1)
+		{
+			ToMainMenu();
+			PaGameScreen screen = NewGame();
+			screen.playerStats[(int)PlayerStatType.Gold] = gold;
+			screen.playerStats[(int)PlayerStatType.Crew] = crew;
+			Press(Keys.Down);
+			return screen;
+		}
+
+		/// <summary>
+		/// Presses each key in turn.
+		/// </summary>
+		public void Walk(params Keys[] keys)
+		{
+			foreach (Keys key in keys)
+			{
+				Press(key);
+			}
+		}
+
+		/// <summary>
+		/// The newest scene text of a screen, unwrapped.
+		/// </summary>
+		public static string SceneText(GameScreen screen)
+		{
+			return Texts(Field<EntityManager>(screen, "entityManagerText")).Last().Replace('\n', ' ');
+		}
+
+		/// <summary>
+		/// The labels of a screen's choices, without the room left for their icons.
+		/// </summary>
+		public static List<string> Choices(GameScreen screen)
+		{
+			return Texts(Field<EntityManager>(screen, "entityManagerChoices")).Select(text => text.Trim()).ToList();
+		}
+
+		/// <summary>
 		/// Leaves the logo and presses Start's key on the title, so the main menu shows.
 		/// </summary>
 		public void ToMainMenu()
