@@ -174,7 +174,7 @@ namespace _Game
 		SkullIslandVampireKiss,
 		SkullIslandVisitedBefore,
 
-		// Items hidden from the inventory once used, added after the saved values
+		// Added last, so the values saved before it keep their numbers
 		HideFoundLantern,
 	}
 }
