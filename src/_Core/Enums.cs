@@ -138,8 +138,6 @@ namespace _Core
 
 	public enum Difficulty
 	{
-		Easy,
 		Normal,
-		Hard,
 	}
 }
