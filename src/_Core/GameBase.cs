@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -71,6 +72,26 @@ namespace _Core
 		{
 			spriteBatch = new SpriteBatch(GraphicsDevice);
 			base.LoadContent();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				DisposeGraphics(graphics);
+			}
+			base.Dispose(disposing);
+		}
+
+		/// <summary>
+		/// Disposes a game's graphics device and deletes its GL context at once. MonoGame deletes
+		/// the context only in a later frame of a run loop, by then after the game's SDL has quit,
+		/// and that crashes the next game of the process, such as the error handler.
+		/// </summary>
+		internal static void DisposeGraphics(GraphicsDeviceManager graphics)
+		{
+			graphics.Dispose();
+			typeof(GraphicsDevice).GetMethod("DisposeContexts", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
 		}
 
 		/// <summary>

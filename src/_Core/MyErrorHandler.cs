@@ -34,6 +34,15 @@ namespace _Core
 			font = Content.Load<SpriteFont>("fonts/FontSmall");
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				GameBase.DisposeGraphics(graphics);
+			}
+			base.Dispose(disposing);
+		}
+
 		protected override void Update(GameTime gameTime)
 		{
 			KeyboardState keyboard = Keyboard.GetState();

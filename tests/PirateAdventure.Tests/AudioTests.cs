@@ -124,6 +124,8 @@ namespace PirateAdventure.Tests
 			{
 				AudioManager audio = game.AudioManager;
 				PaGameScreen screen = game.Harbour();
+				// The harbour's voice line plays in real time, and a gap that ends under it is put off.
+				SpinWait.SpinUntil(() => !audio.IsPlayingAnySound(), 10000);
 				// Gaps of 15 s; track rolls of 0 (the track before the first counts as 0), 3, 3 and 1.
 				typeof(RandomGenerator).GetField("random", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game.Rand, new Rolls(0, 3, 3, 1));
 				foreach (string track in new[] { "Night Cave", "Enchanted Valley" })
