@@ -166,13 +166,14 @@ namespace _Core
 				case FontType.Hud:
 				case FontType.NormalFont:
 				case FontType.Substitute14:
+				case FontType.FONT_TIMES_NEW_ROMAN_30:
 					return "fonts/FontSmall";
 				case FontType.Large:
-				case FontType.UiLarge:
 				case FontType.SpookyLarge:
 				case FontType.PirateText42:
 					return "fonts/FontLarge";
 				case FontType.MCASmall:
+				case FontType.PirateText36:
 					return "fonts/FontMcaSmall";
 				case FontType.MCALarge:
 					return "fonts/FontMcaLarge";
