@@ -19,7 +19,7 @@ namespace PirateAdventure.Tests
 		/// <summary>
 		/// From the central harbour down the hill path, then west through the forest to the bandits.
 		/// </summary>
-		private static readonly Keys[] toBandits = { Keys.Left, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Left, Keys.Left, Keys.Up };
+		internal static readonly Keys[] toBandits = { Keys.Left, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Left, Keys.Left, Keys.Up };
 
 		/// <summary>
 		/// From the central harbour to the tavern, then Play blackjack.

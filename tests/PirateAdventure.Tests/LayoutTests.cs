@@ -39,8 +39,7 @@ namespace PirateAdventure.Tests
 				}
 				game.Press(Keys.Escape);
 				// The central harbour, where the paid game offers Save beside the map and inventory.
-				PaGameScreen screen = game.NewGame();
-				game.Walk(Keys.Down, Keys.Left, Keys.Left, Keys.Right);
+				PaGameScreen screen = SaveTests.ToSavePoint(game);
 				AssertButtonOnParchment(game, TestGame.Field<EntityManager>(screen, "entityManagerInventory"), "Inventory/Quests");
 				AssertButtonOnParchment(game, TestGame.Field<EntityManager>(screen, "entityManagerMap"), "Map");
 				AssertButtonOnParchment(game, TestGame.Field<EntityManager>(screen, "entityManagerSavegameText"), "Save");
@@ -78,7 +77,7 @@ namespace PirateAdventure.Tests
 			TestGame.Run(game =>
 			{
 				game.Harbour(200, 41);
-				game.Walk(Keys.Left, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Left, Keys.Left, Keys.Up);
+				game.Walk(BattleTests.toBandits);
 				PaGameScreenBattleLand battle = Assert.IsType<PaGameScreenBattleLand>(game.Top);
 				AssertOnScreen(game, TestGame.Field<EntityManager>(battle, "entityManagerText").Last());
 				game.Press(Keys.Left);

@@ -85,7 +85,7 @@ namespace PirateAdventure.Tests
 		/// From the main menu: a new game, through the intro, to Port Crown's central harbour
 		/// reached a second time, the first arrival having only ended the start's jump.
 		/// </summary>
-		private static PaGameScreen ToSavePoint(TestGame game)
+		internal static PaGameScreen ToSavePoint(TestGame game)
 		{
 			PaGameScreen screen = game.NewGame();
 			game.Press(Keys.Down);
