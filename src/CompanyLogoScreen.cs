@@ -76,7 +76,7 @@ namespace _Game
 
             // Game time in whole milliseconds is added up each frame. Once the total is past 3000
             // the screen flags itself for deletion.
-            logoTime += gameTime.ElapsedGameTime.Milliseconds;
+            logoTime += (int)gameTime.ElapsedGameTime.TotalMilliseconds;
 
             if (logoTime > 3000)
             {

@@ -195,6 +195,7 @@ namespace _Game
 		{
 			AddMapPosition(-3, 2);
 			UpdateBackground( "beach1");
+			mapLocationDescription = "Beach";
 			AddText( "You are on the beach of a desert island");
 			AddChoice( "East into desert", Buttons.B, CastawayIsland16Desert);
 			AddChoice( "North along beach", Buttons.Y, CastawayIsland05Beach);

@@ -56,9 +56,7 @@ namespace _Game
                 // a track ends.
                 if (!GameBase.ptr.AudioManager.AnyMusicPlaying())
                 {
-                    // ElapsedGameTime.Milliseconds is only the millisecond part of the TimeSpan,
-                    // so a frame longer than one second loses its whole seconds.
-                    TimeUntilPlayMusic -= gameTime.ElapsedGameTime.Milliseconds;
+                    TimeUntilPlayMusic -= (int)gameTime.ElapsedGameTime.TotalMilliseconds;
 
                     if (TimeUntilPlayMusic <= 0)
                     {
@@ -78,10 +76,7 @@ namespace _Game
                             // track never plays twice in a row.
                             do
                             {
-                                // GetInt(6) can return values 4 and 5 as well, and both fall
-                                // through to the default track below. That track is therefore
-                                // picked more often than the others.
-                                musicToPlay = GameBase.ptr.Rand.GetInt(6);
+                                musicToPlay = GameBase.ptr.Rand.GetInt(5);
                             } while (musicToPlay == previousMusicIndex);
 
                             previousMusicIndex = musicToPlay;
@@ -789,9 +784,8 @@ namespace _Game
                 AddText("You are in Port Crown harbor. Various ships are lining the harbor. Your ship, the \"Queen Anne's revenge\", is moored here.");
                 
 
-                // Setting sail is blocked when the crew count is exactly 1. A count of 0 would let
-                // the player sail.
-                if (1 == playerStats[(int)PlayerStatType.Crew])
+                // Setting sail is blocked while the crew is only the player (1) or no one at all.
+                if (1 >= playerStats[(int)PlayerStatType.Crew])
                 {
                     AddChoice("Set sail", Buttons.Y, this.OceanMapFailNoCrew);
                 }

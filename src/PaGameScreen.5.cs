@@ -230,17 +230,14 @@ namespace _Game
         public void IsleOfTheAmazoniansArmorySpeakToGirl(object sender, EventArgs args)
         {
             character = PirateAdventureCharacter.IsleOfTheAmazoniansAmazon2;
-            // The voice clips are swapped compared with the other girls: the in-progress branch
-            // plays the opening clip and the first-visit branch plays the ongoing clip, while the
-            // text follows the usual order.
             if(actions.Contains(PirateAdventureAction.IsleOfTheAmazoniansAmazon2MissionInProgress))
             {
                 AddText("I shave my legs regularly... if only I had something to make my feet look as nice...");
-                PlayVoice("Amazon2_opening");
+                PlayVoice("Amazon2_ongoing");
             }
             else
             {
-                PlayVoice("Amazon2_ongoing");
+                PlayVoice("Amazon2_opening");
                 AddAction(PirateAdventureAction.IsleOfTheAmazoniansAmazon2MissionInProgress);
                 AddText("If only I had a nice pair of shoes, I would be the envy of all the girls in the town! Kind sir, if you bring " +
                     "me what I want I can give you something you may find useful...");

@@ -414,7 +414,7 @@ namespace _Game
                 "the cargo. There are steps leading up onto the main deck.");
 
             AddChoice("West towards own ship", Buttons.X, new EventHandler(ShipwreckReef33SpanishGalleon));
-            AddChoice("Go to upper deck", Buttons.B, new EventHandler(ShipwreckReef53SpanishGalleon));
+            AddChoice("East", Buttons.B, new EventHandler(ShipwreckReef53SpanishGalleon));
         }
 
         public void ShipwreckReef53SpanishGalleon(object sender, EventArgs args)

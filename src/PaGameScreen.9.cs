@@ -46,7 +46,7 @@ namespace _Game
         public void PortSpice41Houses2SpeakToShadowyFigureGiveMap(Object sender, EventArgs args)
         {
             PlayVoice(AudioPlayed.IHopeIDidTheRightThing);
-            AddText("You have found it. my masters will make good use for this, pirate! Take your blood money of 150 gold!");
+            AddText("You have found it. my masters will make good use for this, pirate! Take your blood money of 300 gold!");
             // The completed flag hides the figure on the return to PortSpice41Houses2. The two
             // removals below then clear the quest state and take the map away, so it cannot be
             // handed in twice.

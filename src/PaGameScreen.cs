@@ -207,14 +207,19 @@ namespace _Game
         /// Fills parallel lists indexed by PirateAdventureMap value. Each triple of Adds covers one
         /// map: the screen position of its start cell, the start cell, and the draw scale. The
         /// twelve triples follow the same order as the names array in ShowMap, beginning with Port
-        /// Crown. Every call appends, so reordering or inserting a triple shifts every later map.
+        /// Crown, so reordering or inserting a triple shifts every later map. A later call rebuilds
+        /// the triples and keeps the revealed lists there are, adding only those missing (all of
+        /// them for a save from before version 2).
         /// </summary>
         void InitMapLocationsRevealed()
         {
-            for (int blocks = 0; blocks < (int)PirateAdventureMap.Max; ++blocks)
+            for (int blocks = this.mapLocationsRevealed.Count; blocks < (int)PirateAdventureMap.Max; ++blocks)
             {
                 this.mapLocationsRevealed.Add(new List<Point>());
             }
+            this.mapStartScreenPosition.Clear();
+            this.mapStartLocation.Clear();
+            this.mapLocationScale.Clear();
             this.mapStartScreenPosition.Add(new Point(600, 200));
             this.mapStartLocation.Add(new Point(0, -1));
             this.mapLocationScale.Add(1.0f);

@@ -344,9 +344,7 @@ namespace _Game
 							break;
 						case 1:
 						default:
-							// Cases 1 and 3+ share this branch. It states minCrewToFight as the
-							// current crew, which is exact only when the crew equals the minimum.
-							text = " With only a crew of " + ( gameScreen.minCrewToFight ) + " you will need to hire more men to fight with!";
+							text = " With only a crew of " + gameScreen.playerStats[ ( int ) PlayerStatType.Crew ] + " you will need to hire more men to fight with!";
 							break;
 						case 2:
 							text = " You don't have enough crew to fight a battle. You need at least " + ( gameScreen.minCrewToFight + 1 ) + " men.";
@@ -430,10 +428,11 @@ namespace _Game
 		/// action. Each side loses about its opponent's crew × 0.85-1.15. Our losses are capped so
 		/// that the crew never drops below minCrewToFight, and theirs are capped at their remaining
 		/// crew. The loop ends because each pass either empties the enemy or brings our crew down
-		/// to the minimum.
+		/// to the minimum. The casualties left for the narration are the totals of all passes.
 		/// </summary>
 		void UpdateCasualtiesBoarding()
 		{
+			float ourTotal = 0, theirTotal = 0;
 			do
 			{
 				float casualtyMultiplier = GameBase.ptr.Rand.GetFloat( 0.85f, 1.15f );
@@ -450,8 +449,12 @@ namespace _Game
 				enemyCrewStrength -= ( int ) theirCasualties;
 				if( enemyCrewStrength < 0 )
 					enemyCrewStrength = 0;
+				ourTotal += ourCasualties;
+				theirTotal += theirCasualties;
 			}
 			while( ( enemyCrewStrength > 0 ) && ( gameScreen.playerStats[ ( int ) PlayerStatType.Crew ] > gameScreen.minCrewToFight ) );
+			ourCasualties = ourTotal;
+			theirCasualties = theirTotal;
 		}
 
 		/// <summary>

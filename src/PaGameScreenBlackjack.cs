@@ -846,9 +846,7 @@ namespace _Game
                 return;
             }
 
-            // TimeSpan.Milliseconds is only the milliseconds part of the elapsed time, 0 to 999. A
-            // frame of 1.2 s counts as 200 ms.
-            stateTime -= gameTime.ElapsedGameTime.Milliseconds;
+            stateTime -= (int)gameTime.ElapsedGameTime.TotalMilliseconds;
 
             // Time to perform state logic?
             if (stateTime < 0)

@@ -219,10 +219,8 @@ namespace _Game
 
                 bool CanRepairShip()
                 {
-                        // Gold must be strictly above 10. A player holding exactly 10 gold cannot
-                        // repair, although CalculateRepairLevels would allow one unit.
                         return gameScreen.HaveAShip()
-                        && gameScreen.playerStats[PaGameScreen.playerGoldIndex] > 10
+                        && gameScreen.playerStats[PaGameScreen.playerGoldIndex] >= 10
                         && gameScreen.playerStats[PaGameScreen.playerHullIndex] < gameScreen.ships[gameScreen.playerStats[PaGameScreen.playerShipTypeIndex]].hullStrength;
                 }
 

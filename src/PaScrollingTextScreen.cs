@@ -96,7 +96,7 @@ namespace _Game
 
             if (createdClickThroughIcon == false)
             {
-                timeUntilClickThrough += gameTime.ElapsedGameTime.Milliseconds;
+                timeUntilClickThrough += (int)gameTime.ElapsedGameTime.TotalMilliseconds;
                 // The Continue button shows only after 500 ms of accumulated time. Until then
                 // nothing can be clicked, so a held button cannot skip the intro at once.
                 if (timeUntilClickThrough > canClickThroughTime)
@@ -157,8 +157,8 @@ namespace _Game
         }
 
         /// <summary>
-        /// Closes the screen. If narration is still active, it is cut off and the music fades back
-        /// over 250 ms to the volume saved before ducking.
+        /// Closes the screen. If narration is still active, it is cut off, and if it ducked the
+        /// music, the music fades back over 250 ms to the volume saved before ducking.
         /// </summary>
         public void OnStartGame(Object sender, EventArgs args)
         {
@@ -167,7 +167,10 @@ namespace _Game
             if (voiceHandle != null)
             {
                 GameBase.ptr.AudioManager.StopSound(voiceHandle);
-                GameBase.ptr.AudioManager.FadeMusic(musicPreDuckingVolume, new TimeSpan(TimeSpan.TicksPerMillisecond * 250));
+                if (isDuckingMusic)
+                {
+                    GameBase.ptr.AudioManager.FadeMusic(musicPreDuckingVolume, new TimeSpan(TimeSpan.TicksPerMillisecond * 250));
+                }
             }
         }
 

@@ -83,6 +83,7 @@ namespace _Game
 			{
 				reader.ReadLine();
 			}
+			mapLocationsRevealed.Clear();
 			if (fileVersion >= 2)
 			{
 				// Revealed locations are lists of points. Each point is written as two lines, X
@@ -100,8 +101,6 @@ namespace _Game
 						int y = Convert.ToInt32(reader.ReadLine());
 						list.Add(new Point(x, y));
 					}
-					// The list is not cleared first, so reading into a used instance appends to
-					// it.
 					mapLocationsRevealed.Add(list);
 				}
 			}

@@ -461,6 +461,7 @@ namespace _Game
 		{
 			AddMapPosition(2, 4);
 			UpdateBackground("sand_dunes_3");
+			mapLocationDescription = "Desert";
 			AddText("You are in the dunes of a desert island.");
 			AddChoice("West", Buttons.X, new EventHandler(CastawayIsland44Desert));
 			AddChoice("North", Buttons.Y, new EventHandler(CastawayIsland53Desert));
@@ -482,6 +483,7 @@ namespace _Game
 		{
 			AddMapPosition(4, 4);
 			UpdateBackground("sand_dunes_3");
+			mapLocationDescription = "Desert";
 			AddText("You are in the dunes of a desert island.");
 			AddChoice("West", Buttons.X, new EventHandler(CastawayIsland64Desert));
 			AddChoice("East to beach", Buttons.B, new EventHandler(CastawayIsland84Beach));
@@ -492,6 +494,7 @@ namespace _Game
 		{
 			AddMapPosition(5, 4);
 			UpdateBackground("beach1");
+			mapLocationDescription = "Beach";
 			AddText("You are on the beach of a desert island");
 			AddChoice("West", Buttons.X, new EventHandler(CastawayIsland74Desert));
 			AddChoice("South to beach", Buttons.A, new EventHandler(CastawayIsland85Beach));

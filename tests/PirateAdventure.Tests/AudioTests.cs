@@ -87,6 +87,13 @@ namespace PirateAdventure.Tests
 				PaGameScreen screen = Assert.IsType<PaGameScreen>(game.Top);
 				game.Press(Keys.Down);
 				AssertDucksUntilTheEnd(game, Voice(screen));
+				// With music off nothing is ducked, so Continue under the line leaves the volume.
+				Options(game, "Music: Turn off", "Exit to main menu");
+				MenuTests.Choose(game, MenuTests.Menu(game), "New game");
+				game.Wait(600);
+				game.Press(Keys.A);
+				game.Wait(300);
+				Assert.Equal(1f, audio.MusicVolume, 3);
 			});
 		}
 
@@ -210,7 +217,7 @@ namespace PirateAdventure.Tests
 
 			public override int Next(int maxValue)
 			{
-				return maxValue == 6 ? picks.Dequeue() : 0;
+				return maxValue == 5 ? picks.Dequeue() : 0;
 			}
 		}
 	}

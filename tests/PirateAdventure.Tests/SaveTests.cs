@@ -33,6 +33,10 @@ namespace PirateAdventure.Tests
 				Assert.Contains("Game saved", TestGame.Texts(TestGame.Field<EntityManager>(overlay, "entityManager")));
 				string[] file = File.ReadAllLines(Path.Combine(game.Storage.Folder, game.storageContainerName()));
 				Assert.Equal(new[] { "3", "Actions" }, file.Take(2));
+				PaStorage readTwice = new PaStorage();
+				game.Storage.Read(readTwice, game.storageContainerName());
+				game.Storage.Read(readTwice, game.storageContainerName());
+				Assert.Equal(saved.mapLocationsRevealed, readTwice.mapLocationsRevealed);
 				MenuTests.Choose(game, menu, "Exit to main menu");
 				game.Step();
 				Assert.IsType<PaMainMenuScreen>(game.Top);
@@ -44,7 +48,7 @@ namespace PirateAdventure.Tests
 				Assert.Equal(saved.actions, loaded.actions);
 				Assert.Equal(saved.playerStats, loaded.playerStats);
 				Assert.Equal(saved.battles.Select(battle => battle.strength), loaded.battles.Select(battle => battle.strength));
-				Assert.Equal(saved.mapLocationsRevealed.Take(12), loaded.mapLocationsRevealed.Take(12));
+				Assert.Equal(saved.mapLocationsRevealed, loaded.mapLocationsRevealed);
 			}, paid: true);
 		}
 

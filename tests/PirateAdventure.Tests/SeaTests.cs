@@ -73,6 +73,9 @@ namespace PirateAdventure.Tests
 				game.Walk(Keys.Down, Keys.Up);
 				Assert.Contains("your ship is without a crew", TestGame.SceneText(screen));
 				Assert.IsType<PaGameScreen>(game.Top);
+				screen.playerStats[(int)PlayerStatType.Crew] = 0;
+				game.Walk(Keys.Down, Keys.Up);
+				Assert.Contains("your ship is without a crew", TestGame.SceneText(screen));
 				screen.playerStats[(int)PlayerStatType.Crew] = 40;
 				game.Walk(Keys.Down, Keys.Up);
 				Assert.IsType<PaGameScreenOcean>(game.Top);
